@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class DetectBallObstacleCollision : MonoBehaviour {
+
+	void OnTriggerEnter(Collider col)
+	{	    
+		Debug.Log("COLLISION");
+		
+		if( col.name.Equals("Ball") )
+		{
+			
+		}
+	}
+}
