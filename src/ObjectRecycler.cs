@@ -69,6 +69,7 @@ public class ObjectRecycler : MonoBehaviour
 			}	
 
 			gameObjectTmp.SetActive(true);
+			InfoChangedEvent();
 			return gameObjectTmp;
 		}
 	}
@@ -93,5 +94,6 @@ public class ObjectRecycler : MonoBehaviour
 	public void FreeObject(GameObject objectTorFree)
 	{
 		objectTorFree.gameObject.SetActive(false);
+		InfoChangedEvent();
 	}
 }

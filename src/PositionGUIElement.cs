@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Reads the position, leaves it unchanged in every branch, writes it back, then removes this
-/// component after its first Start.
+/// Places the element topPixels below the screen's top edge or botPixels above its bottom edge, and
+/// rightPixels left of its right edge or leftPixels right of its left edge, through cameraGUI,
+/// keeping its depth, then removes this component after its first Start.
 /// </summary>
 public class PositionGUIElement : MonoBehaviour
 {
@@ -34,16 +35,20 @@ public class PositionGUIElement : MonoBehaviour
 		switch(VerticalPosition)
 		{
 		case POSV.bottom:
+			pos.y = cameraGUI.ScreenToWorldPoint(new Vector3(0, botPixels, 0)).y;
 			break;
 		case POSV.top:
+			pos.y = cameraGUI.ScreenToWorldPoint(new Vector3(0, Screen.height - topPixels, 0)).y;
 			break;
 		}
 
 		switch(HorizontalPosition)
 		{
 		case POSH.left:
+			pos.x = cameraGUI.ScreenToWorldPoint(new Vector3(leftPixels, 0, 0)).x;
 			break;
 		case POSH.right:
+			pos.x = cameraGUI.ScreenToWorldPoint(new Vector3(Screen.width - rightPixels, 0, 0)).x;
 			break;
 		}
 

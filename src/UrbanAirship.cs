@@ -67,7 +67,9 @@ public class UrbanAirship : MonoBehaviour
 	
 	void Start()
 	{
-		
+		bool dev = environnement == ENVIRONNEMENT.dev;
+		EtceteraBinding.setUrbanAirshipCredentials(dev ? appKeyDev : appKeyProd, dev ? appSecretDev : appSecretProd);
+		EtceteraBinding.registerForRemoteNotifications();
 	}
 	
 	public string getMd5Hash(string key, string input)
