@@ -191,7 +191,7 @@ public static class Levels
 		door.doorMovesAfterHit = go.AddComponent<DoorMovesAfterHit>();
 		door.doorMovesAfterHit.enabled = false;
 		door.doorMovesAfterHit.speedRot = 200;
-		door.distanceToCameraStartFadeAway = 0.5f;
+		door.distanceToCameraStartFadeAway = 0.4f;
 		door.speedFadeAway = 1;
 		foreach (int quarter in quarters)
 		{

@@ -84,7 +84,8 @@ public class Tunnel : MonoBehaviour
 		DoorsPattern.manager.PositionDoor(door);
 		lastDoor = door;
 
-		if (DoorsPattern.manager.currDoorType == DoorsPattern.TYPE.none)
+		// Rien sur le premier élément: la balle y démarre
+		if (DoorsPattern.manager.currDoorType == DoorsPattern.TYPE.none && nElementsBuilt > 1)
 		{
 			coinAngle += Random.Range(-20f, 20f);
 			for (int i = 0; i < nCoinsPerElement; i++)

@@ -43,8 +43,10 @@ public class UrbanAirship : MonoBehaviour
 	{
 		if (!manager) {
 			manager = this;
+			DontDestroyOnLoad(gameObject);
 		}
-		DontDestroyOnLoad(gameObject);
+		else
+			Destroy(gameObject);
 	}
 
 	void OnEnable()

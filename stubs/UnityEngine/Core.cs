@@ -280,6 +280,13 @@ namespace UnityEngine
 			holding = false;
 			Application.loadedLevel = i;
 			Wake(all.ToList());
+			Reap();
+		}
+		static void Reap()
+		{
+			var ds = dying.FindAll(d => d.t <= Time.time);
+			dying.RemoveAll(d => d.t <= Time.time);
+			ds.ForEach(d => Kill(d.o));
 		}
 		public static void Frames(int n, float dt = 1f / 30) { while (n-- > 0) Frame(dt); }
 		public static void Frame(float dt = 1f / 30)
@@ -310,9 +317,7 @@ namespace UnityEngine
 			foreach (var c in live)
 				if (c.on && c.started)
 					Call(c, "LateUpdate");
-			var ds = dying.FindAll(d => d.t <= Time.time);
-			dying.RemoveAll(d => d.t <= Time.time);
-			ds.ForEach(d => Kill(d.o));
+			Reap();
 			if (pending >= 0)
 				LoadLevel(pending);
 		}
