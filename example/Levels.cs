@@ -90,7 +90,7 @@ public static class Levels
 
 		SoundsManager sounds = Go("SoundsManager").AddComponent<SoundsManager>();
 		sounds.gameObject.AddComponent<AudioSource>();
-		foreach (string sound in new string[] {"BALLTAKECOIN", "BALLHITDOOR", "BALLTAKEGEM", "BALLTAKE4GEMS", "BALLACCEL", "BALLROLL"})
+		foreach (string sound in new string[] {"BALLTAKECOIN", "BALLHITDOOR", "BALLTAKEGEM", "BALLTAKE4GEMS", "BALLACCEL"})
 		{
 			SoundsManager.SOUNDITEM item = new SoundsManager.SOUNDITEM();
 			item.name = sound;

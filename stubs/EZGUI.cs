@@ -28,7 +28,7 @@ public class UIProgressBar : MonoBehaviour
 
 public class UIPanelManager : MonoBehaviour
 {
-	public enum MENU_DIRECTION { Forwards, Backwards, Auto, None, LEFT, RIGHT }
+	public enum MENU_DIRECTION { RIGHT }
 	public void BringIn(string panelName, MENU_DIRECTION dir)
 	{
 		for (int i = 0; i < transform.childCount; i++)
@@ -43,7 +43,6 @@ public class UIScrollList : MonoBehaviour
 {
 	public List<UIListItem> items = new List<UIListItem>();
 	public UIListItem SelectedItem;
-	public float scrollPosition;
 	public int Count { get { return items.Count; } }
 	public UIListItem CreateItem(GameObject prefab, string text)
 	{
@@ -62,7 +61,7 @@ public class UIScrollList : MonoBehaviour
 		items.Clear();
 		SelectedItem = null;
 	}
-	public void ScrollListTo(float pos) { scrollPosition = pos; }
+	public void ScrollListTo(float pos) { }
 }
 
 public class UIListItem : MonoBehaviour

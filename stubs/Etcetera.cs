@@ -6,9 +6,6 @@ public static class EtceteraManager
 	public static event Action<string> remoteRegistrationSucceeded, remoteRegistrationFailed, urbanAirshipRegistrationFailed, remoteNotificationReceived;
 	public static event Action urbanAirshipRegistrationSucceeded;
 	public static void RaiseRemoteRegistrationSucceeded(string deviceToken) { remoteRegistrationSucceeded?.Invoke(deviceToken); }
-	public static void RaiseRemoteRegistrationFailed(string error) { remoteRegistrationFailed?.Invoke(error); }
-	public static void RaiseUrbanAirshipRegistrationSucceeded() { urbanAirshipRegistrationSucceeded?.Invoke(); }
-	public static void RaiseUrbanAirshipRegistrationFailed(string error) { urbanAirshipRegistrationFailed?.Invoke(error); }
 	public static void RaiseRemoteNotificationReceived(string alert) { remoteNotificationReceived?.Invoke(alert); }
 }
 

@@ -270,7 +270,6 @@ public class GameTests
 		G.score = 500;
 		Host.Run("press GameOverPopup ReplayButtonHasBeenHit");
 		Assert.Equal(GameManager.STEPS.run, G.step);
-		// 0, plus the coin that the new game's first frame puts on the ball
 		Assert.Equal(0, G.score);
 		Assert.Equal(1, G.timeLeft, 1);
 		Assert.False(G.isGameOverPopupDisplayed);

@@ -32,16 +32,11 @@ namespace UnityEngine
 		public int layer;
 		public Transform transform { get; }
 		public GameObject gameObject => this;
-		public GameObject(string name = "New Game Object")
+		public GameObject(string name)
 		{
 			this.name = name;
 			Attach(transform = new Transform());
 			Engine.all.Add(this);
-		}
-		public GameObject(string name, params Type[] types) : this(name)
-		{
-			foreach (var t in types)
-				AddComponent(t);
 		}
 		internal void Attach(Component c)
 		{
@@ -78,10 +73,9 @@ namespace UnityEngine
 		}
 		public Component GetComponent(Type t) => comps.Find(t.IsInstanceOfType);
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-		public Component[] GetComponentsInChildren(Type t, bool inactive = false) => Tree(null, inactive).SelectMany(g => g.comps).Where(t.IsInstanceOfType).ToArray();
-		public T[] GetComponentsInChildren<T>(bool inactive = false) => GetComponentsInChildren(typeof(T), inactive).Cast<T>().ToArray();
+		public Component[] GetComponentsInChildren(Type t) => Tree(null, false).SelectMany(g => g.comps).Where(t.IsInstanceOfType).ToArray();
+		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren(typeof(T)).Cast<T>().ToArray();
 		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
-		public void SendMessage(string n, SendMessageOptions o) => SendMessage(n, null, o);
 		public void SendMessage(string n, object a = null, SendMessageOptions o = SendMessageOptions.RequireReceiver)
 		{
 			bool any = false;
@@ -100,21 +94,17 @@ namespace UnityEngine
 			return g;
 		}
 		public Renderer renderer => GetComponent<Renderer>();
-		public AudioSource audio => GetComponent<AudioSource>();
-		public Camera camera => GetComponent<Camera>();
-		public Collider collider => GetComponent<Collider>();
 	}
 	public class Component : Object
 	{
 		internal bool awoken, on, started;
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
-		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+		public string tag => gameObject.tag;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
-		public Component GetComponent(Type t) => gameObject.GetComponent(t);
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component[] GetComponentsInChildren(Type t, bool inactive = false) => gameObject.GetComponentsInChildren(t, inactive);
-		public T[] GetComponentsInChildren<T>(bool inactive = false) => gameObject.GetComponentsInChildren<T>(inactive);
+		public Component[] GetComponentsInChildren(Type t) => gameObject.GetComponentsInChildren(t);
+		public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 		public void SendMessage(string n, SendMessageOptions o) => gameObject.SendMessage(n, null, o);
 		public void SendMessage(string n, object a = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(n, a, o);
@@ -187,7 +177,7 @@ namespace UnityEngine
 		public Quaternion rotation { get => par is null ? localRotation : par.rotation * localRotation; set => localRotation = par is null ? value : Quaternion.Inverse(par.rotation) * value; }
 		public Vector3 lossyScale => par is null ? localScale : Vector3.Scale(par.lossyScale, localScale);
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+		public Vector3 localEulerAngles { set => localRotation = Quaternion.Euler(value); }
 		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;
 		public Vector3 forward => rotation * Vector3.forward;
@@ -206,7 +196,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 		public void Rotate(Vector3 axis, float a, Space s = Space.Self) => Turn(Quaternion.AngleAxis(a, axis), s);
-		public void Rotate(Vector3 e, Space s = Space.Self) => Turn(Quaternion.Euler(e), s);
 		void Turn(Quaternion q, Space s)
 		{
 			if (s == Space.Self)
@@ -220,7 +209,6 @@ namespace UnityEngine
 			position = p + q * (position - p);
 			rotation = q * rotation;
 		}
-		public void LookAt(Vector3 t) => LookAt(t, Vector3.up);
 		public void LookAt(Vector3 t, Vector3 up)
 		{
 			if ((t - position).sqrMagnitude > 0)
@@ -288,10 +276,10 @@ namespace UnityEngine
 			dying.RemoveAll(d => d.t <= Time.time);
 			ds.ForEach(d => Kill(d.o));
 		}
-		public static void Frames(int n, float dt = 1f / 30) { while (n-- > 0) Frame(dt); }
-		public static void Frame(float dt = 1f / 30)
+		public static void Frames(int n) { while (n-- > 0) Frame(); }
+		public static void Frame()
 		{
-			Time.deltaTime = dt * Time.timeScale;
+			Time.deltaTime = 1f / 30 * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
 			var live = all.Where(g => g.Live).SelectMany(g => g.comps).OfType<MonoBehaviour>().ToArray();

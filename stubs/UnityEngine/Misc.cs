@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60, orthographicSize = 5, nearClipPlane = 0.3f;
+		public float fieldOfView = 60, orthographicSize = 5;
 		public bool orthographic;
 		public Camera() => Engine.cams.Add(this);
 		public static Camera main => Engine.cams.Find(c => !c.dead && c.enabled && c.gameObject.Live && c.tag == "MainCamera");
@@ -38,7 +38,6 @@ namespace UnityEngine
 	{
 		[SerializeField] internal Material m;
 		bool own;
-		public Material sharedMaterial { get => m; set => m = value; }
 		public Material material
 		{
 			get
@@ -67,7 +66,6 @@ namespace UnityEngine
 	{
 		[SerializeField] internal Mesh m;
 		public Mesh mesh { get => m ??= new Mesh(); set => m = value; }
-		public Mesh sharedMesh { get => mesh; set => m = value; }
 	}
 	public class ParticleAnimator : Component
 	{
@@ -83,31 +81,23 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public Texture mainTexture;
-		Dictionary<string, Color> cs = new Dictionary<string, Color>();
 		public Material() { }
 		public Material(Material o)
 		{
 			name = o.name;
 			color = o.color;
 			mainTexture = o.mainTexture;
-			cs = new Dictionary<string, Color>(o.cs);
 		}
 		public void SetColor(string n, Color c)
 		{
 			if (n == "_Color")
 				color = c;
-			else
-				cs[n] = c;
 		}
-		public Color GetColor(string n) => n == "_Color" ? color : cs.TryGetValue(n, out var c) ? c : Color.clear;
 	}
-	public class Texture : Object
-	{
-		public int width, height;
-	}
+	public class Texture : Object { }
 	public class Texture2D : Texture
 	{
-		public Texture2D(int w, int h) { width = w; height = h; }
+		public Texture2D(int w, int h) { }
 	}
 	public class TextAsset : Object
 	{
@@ -119,21 +109,19 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop;
 		public bool isPlaying { get; private set; }
 		public void Play()
 		{
 			isPlaying = true;
 			Console.WriteLine("Sound " + clip?.name);
 		}
-		public void PlayOneShot(AudioClip c, float v = 1) => Console.WriteLine("Sound " + c?.name);
+		public void PlayOneShot(AudioClip c) => Console.WriteLine("Sound " + c?.name);
 		public void Stop() => isPlaying = false;
 	}
-	public enum KeyCode { None, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+	public enum KeyCode { Escape = 27 }
 	public struct Touch
 	{
-		public Vector2 deltaPosition, position;
-		public int fingerId;
+		public Vector2 deltaPosition;
 	}
 	public static class Input
 	{
@@ -146,7 +134,7 @@ namespace UnityEngine
 	{
 		public static int width = 480, height = 800, sleepTimeout;
 	}
-	public enum SystemLanguage { English, French, German, Spanish, Italian, Portuguese, Dutch, Russian, Japanese, Chinese, Korean, Unknown }
+	public enum SystemLanguage { English, French, German }
 	public static class Application
 	{
 		public static int loadedLevel { get; internal set; }
@@ -173,15 +161,11 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		internal static Dictionary<string, object> d = new Dictionary<string, object>();
-		public static int GetInt(string k, int v = 0) => d.TryGetValue(k, out var o) && o is int i ? i : v;
-		public static float GetFloat(string k, float v = 0) => d.TryGetValue(k, out var o) && o is float f ? f : v;
-		public static string GetString(string k, string v = "") => d.TryGetValue(k, out var o) && o is string s ? s : v;
+		public static int GetInt(string k) => d.TryGetValue(k, out var o) && o is int i ? i : 0;
+		public static string GetString(string k) => d.TryGetValue(k, out var o) && o is string s ? s : "";
 		public static void SetInt(string k, int v) => d[k] = v;
-		public static void SetFloat(string k, float v) => d[k] = v;
 		public static void SetString(string k, string v) => d[k] = v;
 		public static bool HasKey(string k) => d.ContainsKey(k);
-		public static void DeleteKey(string k) => d.Remove(k);
-		public static void DeleteAll() => d.Clear();
 		public static void Save() { }
 	}
 	public static class Resources
@@ -203,11 +187,8 @@ namespace UnityEngine
 	}
 	public class WWW
 	{
-		public string url, text = "", error;
-		public bool isDone = true;
 		public WWW(string u)
 		{
-			url = u;
 			Console.WriteLine("WWW " + u);
 		}
 	}
@@ -216,21 +197,18 @@ namespace UnityEngine
 		internal float s;
 		public WaitForSeconds(float s) => this.s = s;
 	}
-	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad }
 	public class TouchScreenKeyboard
 	{
 		internal static TouchScreenKeyboard cur;
 		public string text;
-		public bool done, active = true, wasCanceled;
+		public bool done;
 		public static TouchScreenKeyboard Open(string t) => cur = new TouchScreenKeyboard { text = t };
-		public static TouchScreenKeyboard Open(string t, TouchScreenKeyboardType k) => Open(t);
 		public static void Close(string t)
 		{
 			if (cur == null)
 				return;
 			cur.text = t;
 			cur.done = true;
-			cur.active = false;
 			cur = null;
 		}
 	}
@@ -239,5 +217,5 @@ namespace UnityEngine
 	public class SerializeField : Attribute { }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane }
+	public enum PrimitiveType { Sphere }
 }
