@@ -165,7 +165,8 @@ public class Menu : MonoBehaviour
 	{
 		// -1 is SleepTimeout.NeverSleep, which keeps the screen on.
 		Screen.sleepTimeout = -1;
-		Instantiate(Resources.Load(ballForGUIPrefabName) as GameObject);
+		// Kept through the level load; DestroyGOWhenLevelLoaded removes it once the game is loaded.
+		DontDestroyOnLoad(Instantiate(Resources.Load(ballForGUIPrefabName) as GameObject));
 
 		InitPlayersList();
 		Invoke("BringMainPanelIn", 0.1f);
