@@ -338,7 +338,6 @@ public static class Levels
 		recyclers.Add(Recycler(pools, "Door4Colors", DoorPrefab("Door4Colors", DoorsPattern.TYPE.quatreColors, new int[] {0, 1, 2, 3}, 0.3f), 2));
 		string[] gemNames = {"BonusYellow", "BonusRed", "BonusBlue", "BonusGreen"};
 		ColorsCombining colorsCombining = Go("ColorsCombining").AddComponent<ColorsCombining>();
-		colorsCombining.bonusColorPrefabs = new GameObject[4];
 		for (int i = 0; i < 4; i++)
 		{
 			GameObject gem = PickupPrefab(gemNames[i], "BonusColor");
@@ -347,7 +346,6 @@ public static class Levels
 			bonusColor.bonusMovesAfterHit = gem.GetComponent<JewelMovesAfterHit>();
 			gem.AddComponent<RotateAroundX>().speed = 3;
 			recyclers.Add(Recycler(pools, gemNames[i], gem, 2));
-			colorsCombining.bonusColorPrefabs[i] = gem;
 		}
 		GameObject coinGo = PickupPrefab("Coin", "Coin");
 		Coin coin = coinGo.AddComponent<Coin>();
@@ -396,7 +394,6 @@ public static class Levels
 		for (int i = 0; i < 2; i++)
 		{
 			ambiance.ambiances[i] = new AmbianceManager.Ambiance();
-			ambiance.ambiances[i].skyboxMatPrefabName = "Sky" + (i + 1);
 			ambiance.ambiances[i].skyboxMat = Mat("Sky" + (i + 1));
 		}
 
@@ -410,7 +407,6 @@ public static class Levels
 		colorsCombining.buttons = new UIStateToggleBtn[4];
 		for (int i = 0; i < 4; i++)
 			colorsCombining.buttons[i] = Go(gemNames[i].Substring(5) + "Button", colorsCombining.gameObject).AddComponent<UIStateToggleBtn>();
-		speed.scoreCoefPrefab = colorsCombining.scoreCoefPrefab;
 
 		ShieldJauge shield = Go("ShieldJauge").AddComponent<ShieldJauge>();
 		shield.shieldBar = Go("ShieldBar", hud).AddComponent<UIProgressBar>();
