@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -14,6 +15,7 @@ public static class Host
 	{
 		output = new StringWriter();
 		Console.SetOut(output);
+		CultureInfo.CurrentUICulture = CultureInfo.GetCultureInfo("en");
 		Program.Start();
 		Engine.Frames(5);
 	}

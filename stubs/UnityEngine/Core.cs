@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 namespace UnityEngine
@@ -248,7 +249,8 @@ namespace UnityEngine
 			Random.seed = 0;
 			Screen.width = 480;
 			Screen.height = 800;
-			Application.systemLanguage = SystemLanguage.English;
+			// The phone reports the machine's language: the process's UI culture, English when SystemLanguage names none
+			Application.systemLanguage = Enum.TryParse(CultureInfo.GetCultureInfo(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName).EnglishName, out SystemLanguage l) ? l : SystemLanguage.English;
 			Input.acceleration = Vector3.zero;
 			Input.touches = new Touch[0];
 			TouchScreenKeyboard.cur = null;
@@ -263,6 +265,7 @@ namespace UnityEngine
 			foreach (var g in all.ToArray())
 				if (g.transform.par is null && !g.kept && !g.prefab)
 					Kill(g);
+			RenderSettings.skybox = null;
 			holding = true;
 			levels[i]();
 			holding = false;
