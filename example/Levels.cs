@@ -383,7 +383,7 @@ public static class Levels
 		tunnel.nCoinsPerElement = 2;
 		tunnel.gemEvery = 5;
 		tunnel.xtraTimeEvery = 11;
-		tunnel.bonusEvery = 7;
+		tunnel.bonusEvery = 4;
 		tunnel.cameraLookAhead = 1.5f;
 		cruise.tunnel = tunnel;
 

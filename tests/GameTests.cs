@@ -106,6 +106,11 @@ public class GameTests
 			foreach (Coin c in coins)
 				Assert.Equal(0.25f, Vector3.Cross(c.transform.position - t.position, t.forward).magnitude, 3);
 		}
+		// An untouched run meets an acceleration bonus in the tunnel within its first 10 s
+		int frames = 0;
+		while (frames++ < 300 && !e.Any(t => t.GetComponentInChildren<BonusAcceleration>()))
+			Engine.Frame();
+		Assert.True(frames <= 300);
 	}
 
 	[Fact]
