@@ -160,9 +160,9 @@ public class DoorsPattern : MonoBehaviour
 
 	void ReadXmlDoorsPatterns()
 	{
-		// Expects one integer per line, each a 1-based index into xmlDoorsPatterns. Any line that
-		// is not an integer makes int.Parse throw.
-		string[] difficulty = doorsPatternsDifficultyFile.text.Split('\n');
+		// Expects one integer per line, each a 1-based index into xmlDoorsPatterns. Empty lines are
+		// skipped; any other line that is not an integer makes int.Parse throw.
+		string[] difficulty = doorsPatternsDifficultyFile.text.Split(new char[]{'\n'}, System.StringSplitOptions.RemoveEmptyEntries);
 
 		foreach(string i in difficulty)
 			doorsPatternsDiffIndex.Add(int.Parse(i));

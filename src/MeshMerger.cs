@@ -64,12 +64,12 @@ public class MeshMerger : MonoBehaviour
 
 			foreach(Vector3 v in filter.mesh.vertices)
 			{
-				vertices[vertOffset++] = v;
+				vertices[vertOffset++] = transform.InverseTransformPoint(filter.transform.TransformPoint(v));
 			}
 
 			foreach(Vector3 n in filter.mesh.normals)
 			{
-				normals[normOffset++] = n;
+				normals[normOffset++] = transform.InverseTransformDirection(filter.transform.TransformDirection(n));
 			}
 
 			foreach(Vector2 u in filter.mesh.uv)
@@ -85,7 +85,7 @@ public class MeshMerger : MonoBehaviour
 				rend.enabled = false;
 		}
 
-		// Vertices stay in each child's local space, and child transforms are not applied.
+		// Vertices and normals are brought from each child's space into this object's.
 		Mesh mesh = new Mesh();
 		mesh.name = gameObject.name;
 		mesh.vertices = vertices;

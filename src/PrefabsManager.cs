@@ -26,8 +26,8 @@ public class PrefabsManager : MonoBehaviour
 	public bool createAndmakeLinks;
 	
 	/// <summary>
-	/// A newer instance replaces the existing one and destroys the older object. Only the first
-	/// instance is marked DontDestroyOnLoad.
+	/// A newer instance replaces the existing one and destroys the older object. Each instance is
+	/// marked DontDestroyOnLoad.
 	/// </summary>
 	void Awake ()
 	{
@@ -40,6 +40,7 @@ public class PrefabsManager : MonoBehaviour
 		{
 			Destroy(manager.gameObject);
 			manager = this;
+			DontDestroyOnLoad(gameObject);
 		}
 	}
 

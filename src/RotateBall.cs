@@ -24,9 +24,9 @@ public class RotateBall : MonoBehaviour {
 		// No rolling while the menu or game-over popup is shown.
 		if (!GameManager.manager.isMenuDisplayed && !GameManager.manager.isGameOverPopupDisplayed)
 		{
-			transform.Rotate(Camera.main.transform.up,  horiz * Mathf.Rad2Deg);	
+			transform.Rotate(Camera.main.transform.up,  horiz * Mathf.Rad2Deg, Space.World);	
 			// Forward roll is proportional to the current game speed.
-			transform.Rotate(Camera.main.transform.right, Time.deltaTime * speedCoefLong* SpeedManager.manager.Speed * Mathf.Rad2Deg);
+			transform.Rotate(Camera.main.transform.right, Time.deltaTime * speedCoefLong* SpeedManager.manager.Speed * Mathf.Rad2Deg, Space.World);
 		}
     }
 }

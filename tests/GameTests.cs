@@ -63,6 +63,14 @@ public class GameTests
 		Assert.Equal(new[] {T.demi, T.demi, T.demi, T.none}, types.Skip(60).Take(4));
 		Assert.Equal(new[] {T.demi, T.none}, types.Skip(73).Take(2));
 		Assert.Equal(new[] {T.troisquart, T.troisquart, T.none, T.troisquart, T.troisquart}, types.Skip(79));
+		// The same difficulty list with its last line ended by a newline reads the same
+		DoorsPattern ended = new GameObject("Doors").AddComponent<DoorsPattern>();
+		ended.xmlDoorsPatterns = d.xmlDoorsPatterns;
+		ended.doorsPatternsDifficultyFile = new TextAsset("Difficulty", d.doorsPatternsDifficultyFile.text + "\n");
+		ended.nMaxDoors = 61;
+		ended.nMaxSgmtsBtw2Patterns = d.nMaxSgmtsBtw2Patterns;
+		ended.start();
+		Assert.Equal(types.Take(71), Enumerable.Range(0, 71).Select(i => ended.nextDoorType));
 	}
 
 	[Fact]
@@ -88,6 +96,12 @@ public class GameTests
 		Assert.True(s.pitch > 0.9f);
 		Assert.Equal(0.8f + 0.4f * S.SpeedRatio, s.pitch, 2);
 		Assert.True(col.radius > 0.09f);
+		// Once the ball has turned, it still rolls about the camera's right axis
+		Host.Run("tilt 0");
+		Transform mesh = Ball.manager.transform.Find("BallMesh");
+		Quaternion q = mesh.rotation;
+		Engine.Frame();
+		Assert.True((mesh.rotation * Quaternion.Inverse(q) * Cam.right - Cam.right).magnitude < 0.01f);
 	}
 
 	[Fact]
@@ -375,20 +389,26 @@ public class GameTests
 	{
 		Engine.Reset();
 		GameObject root = new GameObject("Merged");
+		root.transform.position = new Vector3(5, 0, 0);
 		MeshRenderer[] parts = new MeshRenderer[2];
 		for (int i = 0; i < 2; i++)
 		{
 			GameObject child = new GameObject("Part" + i);
 			child.transform.parent = root.transform;
+			child.transform.localPosition = new Vector3(2 * i, 0, 0);
+			child.transform.localRotation = Quaternion.AngleAxis(90 * i, Vector3.up);
+			child.transform.localScale = Vector3.one * (1 + i);
 			int n = 3 + i;
-			Mesh mesh = new Mesh {vertices = Enumerable.Repeat(Vector3.one * i, n).ToArray(), normals = new Vector3[n], uv = new Vector2[n]};
+			Mesh mesh = new Mesh {vertices = Enumerable.Repeat(Vector3.one * i, n).ToArray(), normals = Enumerable.Repeat(Vector3.forward, n).ToArray(), uv = new Vector2[n]};
 			mesh.triangles = i == 0 ? new[] {0, 1, 2} : new[] {0, 1, 2, 0, 2, 3};
 			child.AddComponent<MeshFilter>().mesh = mesh;
 			parts[i] = child.AddComponent<MeshRenderer>();
 		}
 		root.AddComponent<MeshMerger>().Merge();
 		Mesh merged = root.GetComponent<SkinnedMeshRenderer>().sharedMesh;
-		Assert.Equal(new[] {Vector3.zero, Vector3.zero, Vector3.zero, Vector3.one, Vector3.one, Vector3.one, Vector3.one}, merged.vertices);
+		// Each part keeps its place, turn and size in the merged mesh
+		Assert.All(merged.vertices, (v, i) => Assert.True(v == (i < 3 ? Vector3.zero : new Vector3(4, 2, -2)), v.x + " " + v.y + " " + v.z));
+		Assert.True(merged.normals[3] == Vector3.right);
 		Assert.Equal(new[] {0, 1, 2, 3, 4, 5, 3, 5, 6}, merged.triangles);
 		Assert.All(parts, r => Assert.False(r.enabled));
 	}

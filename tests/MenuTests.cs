@@ -200,5 +200,10 @@ public class MenuTests
 		UnityEngine.Screen.height = 720;
 		Assert.Equal("LogoHD", PrefabsManager.manager.guiLogoGame.name);
 		Assert.Equal("BackgroundManagerHD", PrefabsManager.manager.bckgPrefab.name);
+		// The menu's level loaded again, then the game: a manager is still there
+		PlayerPrefs.SetInt("TUTORIAL_Ana", 1);
+		NewPlayer("Ana");
+		Host.Run("press Menu PlayHasBeenHit", "tap PlayersList 0", "frames 5", "press GameManager PauseButtonHasBeenHit", "press MenuInGame MenuButtonHasBeenHit", "frames 5", "press Menu PlayHasBeenHit", "tap PlayersList 0", "frames 5");
+		Assert.True(PrefabsManager.manager);
 	}
 }
