@@ -59,18 +59,10 @@ public class GameTests
 		d.Init();
 		T[] types = Enumerable.Range(0, 84).Select(i => d.nextDoorType).ToArray();
 		Assert.All(types.Take(60), t => Assert.Equal(T.none, t));
-		// Difficulty list 1, 1, 2: Pattern1 (three half doors), 8 empty, Pattern1, 5 empty, Pattern2
+		// Difficulty list 1, 1, 2 (its file ends with a newline): Pattern1 (three half doors), 8 empty, Pattern1, 5 empty, Pattern2
 		Assert.Equal(new[] {T.demi, T.demi, T.demi, T.none}, types.Skip(60).Take(4));
 		Assert.Equal(new[] {T.demi, T.none}, types.Skip(73).Take(2));
 		Assert.Equal(new[] {T.troisquart, T.troisquart, T.none, T.troisquart, T.troisquart}, types.Skip(79));
-		// The same difficulty list with its last line ended by a newline reads the same
-		DoorsPattern ended = new GameObject("Doors").AddComponent<DoorsPattern>();
-		ended.xmlDoorsPatterns = d.xmlDoorsPatterns;
-		ended.doorsPatternsDifficultyFile = new TextAsset("Difficulty", d.doorsPatternsDifficultyFile.text + "\n");
-		ended.nMaxDoors = 61;
-		ended.nMaxSgmtsBtw2Patterns = d.nMaxSgmtsBtw2Patterns;
-		ended.start();
-		Assert.Equal(types.Take(71), Enumerable.Range(0, 71).Select(i => ended.nextDoorType));
 	}
 
 	[Fact]
