@@ -33,7 +33,7 @@ public class DoorMovesAfterHit : MonoBehaviour {
 				spineNextTunnelElmt = Tunnel.manager.GetNextTunnelElementsSpine(tunnelElmt, 2);
 				// Starts five points along the spine, ahead of the door; the spine must hold more
 				// than five points.
-				indexPath = (5);
+				indexPath = 5;
 			}
 		}
 	}

@@ -29,7 +29,7 @@ public class ExtraTime : MonoBehaviour
 	void Awake()
 	{
 		if(extraTimeMovesAfterHit)
-			extraTimeMovesAfterHit.onMoveOver += new JewelMovesAfterHit.JewelMovesOverEventHandler(MoveOver);
+			extraTimeMovesAfterHit.onMoveOver += MoveOver;
 	}
 
 	/// <summary>
