@@ -128,7 +128,7 @@ public class DoorsPattern : MonoBehaviour
 			//Angle entre deux vecteurs
 			float angleTmp = Mathf.Acos(Mathf.Clamp(Vector3.Dot(currDoor.transform.forward, v1), -1f, 1f)) * Mathf.Sign(Vector3.Dot(Vector3.Cross(currDoor.transform.forward, v1), currDoor.transform.right));
 			//J'ajoute l'angle constant souhaité
-			float newAngle = angle - angleTmp / 3.14159265f * 180f;
+			float newAngle = angle - angleTmp / Mathf.PI * 180f;
 
 			// angleTmp is in radians, so it is converted before being taken from the configured
 			// angle. For example, angle 90 and angleTmp 0.5 rad (about 28.6°) give about 61.4°.
@@ -215,9 +215,9 @@ public class DoorsPattern : MonoBehaviour
 		{
 			// Walks the difficulty list in order, then stays on its last entry, so every later
 			// pattern is that one.
-			patternDiff = (int)Mathf.Clamp(patternDiff + 1, 0, doorsPatternsDiffIndex.Count - 1);
-			int randomIndex = doorsPatternsDiffIndex[patternDiff] - 1;
-			DOORPATTERN pattern = predefinedPatterns[randomIndex];
+			patternDiff = Mathf.Clamp(patternDiff + 1, 0, doorsPatternsDiffIndex.Count - 1);
+			int patternIndex = doorsPatternsDiffIndex[patternDiff] - 1;
+			DOORPATTERN pattern = predefinedPatterns[patternIndex];
 
 			// Pattern doors are added by reference, so the same DOOR objects can appear several
 			// times in the list.
