@@ -163,8 +163,7 @@ public class Menu : MonoBehaviour
 
 	void Start()
 	{
-		// -1 is SleepTimeout.NeverSleep, which keeps the screen on.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		// Kept through the level load; DestroyGOWhenLevelLoaded removes it once the game is loaded.
 		DontDestroyOnLoad(Instantiate(Resources.Load(ballForGUIPrefabName) as GameObject));
 

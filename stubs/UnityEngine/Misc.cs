@@ -134,6 +134,10 @@ namespace UnityEngine
 	{
 		public static int width = 480, height = 800, sleepTimeout;
 	}
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+	}
 	public enum SystemLanguage { English, French, German }
 	public static class Application
 	{
