@@ -12,7 +12,7 @@ public class Door : MonoBehaviour {
 	public float distanceToCameraStartFadeAway;
 	public float speedFadeAway;
 	
-	public delegate void DoorLifeCycleOverEventHandler(Door dooor);
+	public delegate void DoorLifeCycleOverEventHandler(Door door);
 	public event DoorLifeCycleOverEventHandler onDoorLifeCycleOver;
 	
 	public void SetDoorMaterial(Material newMaterial)

@@ -8,7 +8,7 @@ using System.Linq;
 public class ObjectRecycler : MonoBehaviour
 {
 	public delegate void ObjectRecyclerChangedEventHandler(int available, int total);
-	public event ObjectRecyclerChangedEventHandler onObjectRecylerChanged;
+	public event ObjectRecyclerChangedEventHandler onObjectRecyclerChanged;
 
 	private List<GameObject> objectList;
 	public string prefabName;
@@ -35,7 +35,7 @@ public class ObjectRecycler : MonoBehaviour
 
 			GameObject newGo = Instantiate(prefabToRecycle) as GameObject;
 			// Pre-created objects start inactive, so all of them count as free.
-			newGo.gameObject.SetActive(false);
+			newGo.SetActive(false);
 			newGo.name = prefabToRecycle.name + "_" + counter;
 			counter ++;
 			objectList.Add(newGo);
@@ -44,10 +44,10 @@ public class ObjectRecycler : MonoBehaviour
 
 	void InfoChangedEvent()
 	{
-		if(onObjectRecylerChanged != null)
+		if(onObjectRecyclerChanged != null)
 		{
 			var free = objectList.Where(item => !item.activeInHierarchy);
-			onObjectRecylerChanged(free.Count(), objectList.Count);
+			onObjectRecyclerChanged(free.Count(), objectList.Count);
 		}
 	}
 
@@ -91,9 +91,9 @@ public class ObjectRecycler : MonoBehaviour
 	/// <summary>
 	/// Only deactivates. The object stays in the list for reuse.
 	/// </summary>
-	public void FreeObject(GameObject objectTorFree)
+	public void FreeObject(GameObject objectToFree)
 	{
-		objectTorFree.gameObject.SetActive(false);
+		objectToFree.SetActive(false);
 		InfoChangedEvent();
 	}
 }

@@ -367,7 +367,7 @@ public class GameTests
 		Host.Game();
 		ObjectRecycler r = P.recyclers.First(x => x.prefabName == "BonusAcc");
 		List<string> heard = new List<string>();
-		r.onObjectRecylerChanged += (free, total) => heard.Add(free + "/" + total);
+		r.onObjectRecyclerChanged += (free, total) => heard.Add(free + "/" + total);
 		GameObject[] got = {r.NextFree, r.NextFree, r.NextFree};
 		Assert.Equal(3, got.Distinct().Count());
 		Assert.Equal(3, Pool("BonusAcc").Length);
