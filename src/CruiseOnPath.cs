@@ -142,9 +142,7 @@ public class CruiseOnPath : MonoBehaviour{
 			float posPlane = 0.75f;
 			// The ball is placed where the tunnel crosses a plane 0.75 units ahead of the camera,
 			// then lowered by 0.25.
-			Vector3 calculatedPos = tunnel.GetNextBallPosition(new Plane(transform.forward, transform.position + transform.forward*posPlane)) - transform.up*0.25f;
-			
-			ballTargetPos = calculatedPos;
+			ballTargetPos = tunnel.GetNextBallPosition(new Plane(transform.forward, transform.position + transform.forward*posPlane)) - transform.up*0.25f;
 			
 			if( ! ball )
 			{
